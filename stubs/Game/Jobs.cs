@@ -50,7 +50,7 @@ public class Toil
 
 public static class Toils_Goto
 {
-    // Steps one cell a tick until the actor touches the target: stands on its cell or a neighbouring one.
+    // Steps one cell a tick until the pawn touches the target: stands on its cell or a neighbouring one.
     public static Toil GotoThing(TargetIndex ind, PathEndMode peMode) => new Toil
     {
         tickAction = driver =>

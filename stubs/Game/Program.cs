@@ -74,7 +74,7 @@ public static class Program
                 Menu(w)[int.Parse(w[3]) - 1].action();
                 break;
             case "tick":
-                for (var i = 0; i < int.Parse(w[1]); i++)
+                for (var i = int.Parse(w[1]); i > 0; i--)
                 {
                     Pawns.ForEach(p => p.jobs.JobTrackerTick());
                 }
