@@ -12,7 +12,7 @@ using Verse.AI;
 
 namespace ForceTalk
 {
-    [HarmonyPatch(typeof(Verse.Pawn), "GetFloatMenuOptions")]
+    [HarmonyPatch(typeof(Pawn), "GetFloatMenuOptions")]
     public static class Patch_Pawn_GetFloatMenuOptions
     {
         public static IEnumerable<FloatMenuOption> Postfix(IEnumerable<FloatMenuOption> __result, Pawn __instance, Pawn selPawn)
